@@ -12,7 +12,7 @@ namespace DSS.AutoSigner.Diagnostics.EventSource
     /// <summary>
     /// Реализация ILogger для AutoSigner
     /// </summary>
-    public class AutoSignerEventSourceLogger : EventSourceLogger<AutoSignerEventSource>, IAutoSignerLogger
+    public class AutoSignerEventSourceLogger : EventSourceLogger<AutoSignerEventSource>, DSS.AutoSigner.Diagnostics.IAutoSignerLogger
     {
         #region ServiceLifeEvents
 

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics.Tracing;
 using System.Security.Authentication;
-using System.Security.Policy;
 
 namespace DSS.AutoSigner.Diagnostics
 {

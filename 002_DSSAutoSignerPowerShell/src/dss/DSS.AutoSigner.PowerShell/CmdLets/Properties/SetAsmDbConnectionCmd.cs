@@ -87,7 +87,7 @@ namespace DSS.AutoSigner.PowerShell.CmdLets.Properties
                     {
                         var manager = new AutoSignerFileConfigurationManager();
                         byte[] initConfig = Encoding.UTF8.GetBytes(
-                            string.Format(Resources.InstanceConfigurationTemplate, manager.GetCurrentVersion(), DateTime.Now)
+                            string.Format(PowerShell.Properties.Resources.InstanceConfigurationTemplate, manager.GetCurrentVersion(), DateTime.Now)
                         );
                         using (FileStream fs = File.Create(configFile))
                         {

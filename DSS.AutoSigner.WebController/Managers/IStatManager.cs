@@ -1,0 +1,10 @@
+using System.Threading.Tasks;
+using DSS.AutoSigner.WebController.Models;
+
+namespace DSS.AutoSigner.WebController.Managers
+{
+    public interface IStatManager
+    {
+        Task AddRecord(StatisticRecord record);
+    }
+}
