@@ -14,6 +14,16 @@ trap cleanup EXIT
 scripts/start-mariadb.sh "$work/db" asm >/dev/null || { echo "MariaDB не запустился"; echo "0 passed, 1 failed"; exit 1; }
 export ASM_TEST_MYSQL_SOCKET="$work/db/mysqld.sock"
 
+# Заменители внешних служб (stubs/): собираются здесь, тесты запускают их сами на 127.0.0.1
+if [ -f stubs/DssServer/DssServer.csproj ]; then
+  dotnet build stubs/DssServer/DssServer.csproj -c Release -nologo -v q >"$work/build-dss.log" 2>&1 || cat "$work/build-dss.log"
+  export ASM_DSS_STANDIN="$root/stubs/DssServer/bin/Release/net10.0/DssServer.dll"
+fi
+if [ -f stubs/SvsServer/SvsServer.csproj ]; then
+  dotnet build stubs/SvsServer/SvsServer.csproj -c Release -nologo -v q >"$work/build-svs.log" 2>&1 || cat "$work/build-svs.log"
+  export ASM_SVS_STANDIN="$root/stubs/SvsServer/bin/Release/net48/SvsServer.exe"
+fi
+
 passed=0; failed=0
 count() { # $1 passed, $2 failed
   passed=$((passed + $1)); failed=$((failed + $2))
