@@ -41,6 +41,7 @@ namespace SvsServer
                 metadata.HttpGetEnabled = true;
             }
             host.Description.Behaviors.Add(metadata);
+            host.Description.Behaviors.Find<ServiceDebugBehavior>().IncludeExceptionDetailInFaults = true;
 
             host.Open();
             Console.WriteLine("SVS: " + address);

@@ -127,9 +127,10 @@ namespace SvsServer
             return results;
         }
 
+        // Время подписи: атрибут signingTime среди подписанных атрибутов, иначе среди неподписанных (так его ставит PDFsharp)
         private static DateTime? GetSigningTime(SignerInfo signer)
         {
-            foreach (var attribute in signer.SignedAttributes)
+            foreach (var attribute in signer.SignedAttributes.Cast<CryptographicAttributeObject>().Concat(signer.UnsignedAttributes.Cast<CryptographicAttributeObject>()))
             {
                 if (attribute.Oid.Value != SigningTimeOid || attribute.Values.Count == 0)
                 {
