@@ -18,7 +18,7 @@ namespace DSS.AutoSigner.PowerShell.Extensions
                 UserSessionTimeOut = (int)configuration.UserSessionTimeout.TotalSeconds,
                 DbResponseTime = (int)configuration.AsmDbResponseTime.TotalSeconds,
                 FileLockedTimeOut = (int)configuration.FileLockedTimeOut.TotalSeconds,
-                JobStopTimeOut = (int)configuration.FileLockedTimeOut.TotalSeconds
+                JobStopTimeOut = (int)configuration.JobStopTimeOut.TotalSeconds
             };
         }
 

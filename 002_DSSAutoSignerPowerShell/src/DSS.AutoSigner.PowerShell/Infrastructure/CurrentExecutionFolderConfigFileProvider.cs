@@ -12,7 +12,7 @@ namespace DSS.AutoSigner.PowerShell.Infrastructure
 
             var folder = Path.GetDirectoryName(assemblyLocation);
 
-            var configFilePath = folder + "\\..\\" + fileName;
+            var configFilePath = Path.GetFullPath(Path.Combine(folder, "..", fileName));
 
             return configFilePath;
         }

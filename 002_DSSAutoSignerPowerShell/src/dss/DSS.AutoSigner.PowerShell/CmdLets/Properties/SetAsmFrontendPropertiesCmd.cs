@@ -29,6 +29,7 @@ namespace DSS.AutoSigner.PowerShell.CmdLets.Properties
         public string ApiPath { get; set; }
 
         [Parameter(Mandatory = false)]
+        [Alias("PassThru")]
         public SwitchParameter PathThru { get; set; }
 
         protected override void ProcessRecord()

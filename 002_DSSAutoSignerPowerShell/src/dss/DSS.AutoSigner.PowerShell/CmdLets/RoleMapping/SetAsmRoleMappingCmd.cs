@@ -71,7 +71,7 @@ namespace DSS.AutoSigner.PowerShell.CmdLets.RoleMapping
 
             if (PassThru.IsPresent)
             {
-                WriteObject(asmConfiguration.ToAsmProperties());
+                WriteObject(asmConfiguration.ToAsmRoleMapping());
             }
         }
     }
