@@ -11,7 +11,7 @@ namespace DSS.AutoSigner.Service.Configuration
             var entryAssemblyPath = Assembly.GetEntryAssembly().Location;
             var folderPath = Path.GetDirectoryName(entryAssemblyPath);
 
-            var configFilePath = $@"{folderPath}\..\{fileName}";
+            var configFilePath = Path.Combine(folderPath, "..", fileName);
 
             return configFilePath;
         }

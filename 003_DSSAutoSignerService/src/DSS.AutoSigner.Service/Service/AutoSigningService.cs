@@ -105,6 +105,8 @@ namespace DSS.AutoSigner.Service.Service
             {
                 ExitCode = (int)result;
                 Stop();
+                // без диспетчера служб (mono-service) Stop() не завершает процесс: прерываем запуск, код вернёт Main
+                if (ServiceHandle == IntPtr.Zero) throw new InvalidOperationException($"Служба не запущена, код ошибки {ExitCode}");
             }
             else
             {
