@@ -275,7 +275,7 @@ namespace DSS.AutoSigner.PowerShell.Tests
         [Fact]
         public void FrontendPropertiesAreStoredAndReadBack()
         {
-            var result = Run("Set-AsmFrontendProperties -PublicUrl '/asm' -ApiScheme https -ApiHost asm.local -ApiPort 8443 -ApiPath '/api' -PassThru; Get-AsmFrontendProperties");
+            var result = Run("Set-AsmFrontendProperties -PublicUrl '/asm' -ApiScheme https -ApiHost asm.local -ApiPort 8443 -ApiPath '/api' -PathThru; Get-AsmFrontendProperties");
 
             Assert.Empty(result.Errors);
             Assert.Equal(2, result.Output.Count);

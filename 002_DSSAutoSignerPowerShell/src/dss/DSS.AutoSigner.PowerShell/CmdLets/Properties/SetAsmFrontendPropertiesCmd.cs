@@ -29,7 +29,6 @@ namespace DSS.AutoSigner.PowerShell.CmdLets.Properties
         public string ApiPath { get; set; }
 
         [Parameter(Mandatory = false)]
-        [Alias("PassThru")]
         public SwitchParameter PathThru { get; set; }
 
         protected override void ProcessRecord()
