@@ -10,6 +10,7 @@ using System.Threading;
 using DSS.AutoSigner.Diagnostics;
 using DSS.AutoSigner.Service.Configuration;
 using DSS.AutoSigner.Service.Service;
+using DSS.AutoSigner.Tests;
 using DSS.AutoSigner.WebController.Configuration;
 using DSS.AutoSigner.WebController.Enums;
 using DSS.AutoSigner.WebController.Managers;

@@ -39,11 +39,12 @@ namespace DSS.AutoSigner.Tests
             }
         }
 
-        public object Scalar(string sql)
+        public object Scalar(string sql, params (string Name, object Value)[] parameters)
         {
             using (var connection = new MySqlConnection(ConnectionString))
             using (var command = new MySqlCommand(sql, connection))
             {
+                foreach (var p in parameters) command.Parameters.AddWithValue(p.Name, p.Value ?? DBNull.Value);
                 connection.Open();
                 return command.ExecuteScalar();
             }
