@@ -61,13 +61,14 @@ namespace DSS.AutoSigner.WebController.Configuration
 
             try
             {
+                // чтение каждого свойства загружает его раздел
                 if (AsmConfiguration == null)
                 {
                     Errors.Add(new InvalidOperationException($"В базе данных нет раздела конфигурации [{nameof(AsmConfiguration)}]"));
                 }
-                var dss = DssConfiguration;
-                var webSso = WebSsoConfiguration;
-                var frontend = FrontendConfiguration;
+                _ = DssConfiguration;
+                _ = WebSsoConfiguration;
+                _ = FrontendConfiguration;
             }
             catch (Exception ex)
             {
