@@ -26,6 +26,12 @@ namespace DSS.AutoSigner.Service.Tests
                 var deleted = env.AddJob(JobType.Encryption, jobParams, null, user);
                 var changed = env.AddJob(JobType.Encryption, jobParams, null, user);
                 var expired = env.AddJob(JobType.Encryption, jobParams, DateTime.UtcNow.AddMinutes(-1), user);
+                // у второго пользователя срок истёк, у первого ещё нет или не ограничен: задача работает до самого позднего срока
+                var second = env.AddUser("poller2");
+                var laterEnding = env.AddJob(JobType.Encryption, jobParams, DateTime.UtcNow.AddHours(1), user, second);
+                var unlimited = env.AddJob(JobType.Encryption, jobParams, null, user, second);
+                env.Database.Execute("UPDATE Tasks SET Payload = JSON_SET(Payload, CONCAT('$.\"', @user, '\".EndingTime'), '2020-01-01T00:00:00Z') WHERE Id IN (@a, @b)",
+                    ("@user", second.Id), ("@a", laterEnding.Job.TaskId), ("@b", unlimited.Job.TaskId));
 
                 using (var service = new ServiceProcess(env.Database.Root))
                 {
@@ -48,6 +54,16 @@ namespace DSS.AutoSigner.Service.Tests
                     Thread.Sleep(3000);
                     Assert.True(File.Exists(Path.Combine(deleted.In, "second.bin")));
                     Assert.True(File.Exists(Path.Combine(expired.In, "second.bin")));
+                    Assert.Equal(2L, env.Database.Scalar("SELECT COUNT(*) FROM Jobs WHERE Id IN (@a, @b) AND State = 'Completed' AND TaskId IS NOT NULL",
+                        ("@a", laterEnding.Job.Id), ("@b", unlimited.Job.Id)));
+
+                    // база недоступна во время опроса: служба продолжает работу и затем запускает новые задачи
+                    env.Database.Execute("RENAME TABLE Jobs TO JobsAway");
+                    Thread.Sleep(3000);
+                    env.Database.Execute("RENAME TABLE JobsAway TO Jobs");
+                    var added = env.AddJob(JobType.Encryption, jobParams, null, user);
+                    ServiceEnvironment.Drop(added.In, "probe.bin", Probe);
+                    ServiceEnvironment.WaitFor(() => File.Exists(Path.Combine(added.Err, "probe.bin")));
 
                     Assert.Equal(0, service.Stop());
                     Assert.Contains("SERVICE_RUNNING", File.ReadAllText(service.StatusFile));

@@ -215,7 +215,17 @@ namespace DSS.AutoSigner.Service.Service
                 }
 
                 // запускаю новые
-                var activeJobs = await jobManager.GetAllAtiveJobsAsyn();
+                List<Job> activeJobs;
+                try
+                {
+                    activeJobs = await jobManager.GetAllAtiveJobsAsyn();
+                }
+                catch (Exception ex)
+                {
+                    // база недоступна: новые задачи запускаются при следующем опросе
+                    logger.WriteJobsLoadError(ex);
+                    activeJobs = new List<Job>();
+                }
 
                 IList<string> currentJobIds;
                 try
@@ -279,8 +289,12 @@ namespace DSS.AutoSigner.Service.Service
 
             foreach (var pair in payload)
             {
+                // срок работы не ограничен пользователем: задача не истекает
+                if (pair.Value.EndingTime == null)
+                    return false;
+
                 if (lastEndingTime == null ||
-                    lastEndingTime.Value.SafeCompare(pair.Value.EndingTime) > 0)
+                    lastEndingTime.Value.SafeCompare(pair.Value.EndingTime) < 0)
                 {
                     lastEndingTime = pair.Value.EndingTime;
                 }
