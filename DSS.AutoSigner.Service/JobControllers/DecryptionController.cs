@@ -103,7 +103,7 @@ namespace DSS.AutoSigner.Service.JobControllers
 
                 var decryptionResult = await DecryptDataCades(fileBytes);
                 usedCertId = decryptionResult.CertId.ToString();
-                byte[] decryptedData = decryptionResult.DecryptedDate;
+                byte[] decryptedData = decryptionResult.DecryptedData;
                 string outputFileName = fileName.Substring(0, fileName.LastIndexOf("." + JobConfig.JobParams.InputFileExtension, StringComparison.OrdinalIgnoreCase));
                 string outputDecryptedFilePath = Path.Combine(OutPath, outputFileName);
 
@@ -195,7 +195,7 @@ namespace DSS.AutoSigner.Service.JobControllers
             return new DecryptionResult
             {
                 CertId = certId,
-                DecryptedDate = Convert.FromBase64String(decryptedData64)
+                DecryptedData = Convert.FromBase64String(decryptedData64)
             };
         }
         /// <summary>
@@ -212,6 +212,6 @@ namespace DSS.AutoSigner.Service.JobControllers
     internal class DecryptionResult
     {
         public int CertId { get; set; }
-        public byte[] DecryptedDate { get; set; }
+        public byte[] DecryptedData { get; set; }
     }
 }

@@ -79,7 +79,7 @@ namespace DSS.AutoSigner.Service.JobControllers
 			{
 				UserId = user.Id,
 				UserName = user.Login,
-				RawReсeiverCertificates = rawCertificates
+				RawReceiverCertificates = rawCertificates
 			};
 		}
 
@@ -216,7 +216,7 @@ namespace DSS.AutoSigner.Service.JobControllers
 		public async Task<byte[]> EncryptDataCades(byte[] data)
 		{
 			var encrypted = await dssControllManager.EncryptAsync(encryptionInfo.UserName, string.Empty, data,
-				encryptionInfo.RawReсeiverCertificates);
+				encryptionInfo.RawReceiverCertificates);
 			return Convert.FromBase64String(encrypted);
 		}
 
@@ -234,7 +234,7 @@ namespace DSS.AutoSigner.Service.JobControllers
 				certificates += $"Сертификат МАП, id = {id}\n";
 			}
 
-			foreach (var raw in encryptionInfo.RawReсeiverCertificates)
+			foreach (var raw in encryptionInfo.RawReceiverCertificates)
 			{
 				var cert = new X509Certificate2(raw);
 				certificates += $"Внешний сертификат, оптечаток = {cert.Thumbprint}, {cert.SubjectName.Name}\n";
@@ -248,6 +248,6 @@ namespace DSS.AutoSigner.Service.JobControllers
 	{
 		public string UserName { get; set; }
 		public string UserId { get; set; }
-		public List<byte[]> RawReсeiverCertificates { get; set; }
+		public List<byte[]> RawReceiverCertificates { get; set; }
 	}
 }

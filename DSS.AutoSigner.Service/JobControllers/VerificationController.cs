@@ -182,10 +182,10 @@ namespace DSS.AutoSigner.Service.JobControllers
 								throw new Exception($"Произошла ошибка при чтении файла [{dataFile}].", ex);
 							}
 
-							List<VerificationResultEx> x;
+							List<VerificationResultEx> verificationResults;
 							try
 							{
-								x = VerifyDataCades(dataBytes, signatureBytes);
+								verificationResults = VerifyDataCades(dataBytes, signatureBytes);
 							}
 							catch (Exception ex)
 							{
@@ -193,7 +193,7 @@ namespace DSS.AutoSigner.Service.JobControllers
 							}
 
 
-							var totalResult = x.All(vr => vr.Result);
+							var totalResult = verificationResults.All(vr => vr.Result);
 
 							if (!totalResult)
 							{
@@ -391,23 +391,23 @@ namespace DSS.AutoSigner.Service.JobControllers
 
 		private bool ValidateSigners(IReadOnlyList<CertiicatePowerOfAttorney> allowedSigners, List<VerificationResultEx> verificationResults, out string reason)
 		{
-			foreach (var reslt in verificationResults)
+			foreach (var verificationResult in verificationResults)
 			{
 				var signer =
-					allowedSigners.FirstOrDefault(als => als.CertificateThumbprint.Equals(reslt.SignerCertificateInfo[CertificateInfoParams.CertThumbprintString],
+					allowedSigners.FirstOrDefault(als => als.CertificateThumbprint.Equals(verificationResult.SignerCertificateInfo[CertificateInfoParams.CertThumbprintString],
 						StringComparison.OrdinalIgnoreCase));
 
 				if (signer == null)
 				{
-					reason = $"Не найдена доверенность подписанта с отпечатком сертификата [{reslt.SignerCertificateInfo[CertificateInfoParams.CertThumbprintString]}]";
+					reason = $"Не найдена доверенность подписанта с отпечатком сертификата [{verificationResult.SignerCertificateInfo[CertificateInfoParams.CertThumbprintString]}]";
 					return false;
 				}
 
-				var signingTime = DateTimeOffset.Parse(reslt.SignatureInfo[SignatureInfoParams.Date]);
+				var signingTime = DateTimeOffset.Parse(verificationResult.SignatureInfo[SignatureInfoParams.Date]);
 
 				if (signingTime > signer.NotAfter || signingTime < signer.NotBefore)
 				{
-					reason = $"Срок действия доверенности подписанта с отпечатком сертификата [{reslt.SignerCertificateInfo[CertificateInfoParams.CertThumbprintString]}] истёк или ещё не наступил";
+					reason = $"Срок действия доверенности подписанта с отпечатком сертификата [{verificationResult.SignerCertificateInfo[CertificateInfoParams.CertThumbprintString]}] истёк или ещё не наступил";
 					return false;
 				}
 			}
