@@ -271,12 +271,12 @@ namespace DSS.AutoSigner.Service.JobControllers
         private async Task<byte[]> SignDataPdf(byte[] data)
         {
             string selectedTspAddress = await GetTspServiceForCertificate(signatureCreationInfo[0].CertificateId.ToString());
-            string signature = await dssManager.SingPdfAsync(signatureCreationInfo[0].UserName, string.Empty, data, signatureCreationInfo[0].CertificateId, signatureCreationInfo[0].Pin, selectedTspAddress);
+            string signature = await dssManager.SignPdfAsync(signatureCreationInfo[0].UserName, string.Empty, data, signatureCreationInfo[0].CertificateId, signatureCreationInfo[0].Pin, selectedTspAddress);
 
             if (JobConfig.UserCount == 2)
             {
                 selectedTspAddress = await GetTspServiceForCertificate(signatureCreationInfo[1].CertificateId.ToString());
-                signature = await dssManager.SingPdfAsync(signatureCreationInfo[1].UserName, string.Empty, Convert.FromBase64String(signature), signatureCreationInfo[1].CertificateId, signatureCreationInfo[1].Pin, selectedTspAddress);
+                signature = await dssManager.SignPdfAsync(signatureCreationInfo[1].UserName, string.Empty, Convert.FromBase64String(signature), signatureCreationInfo[1].CertificateId, signatureCreationInfo[1].Pin, selectedTspAddress);
             }
 
             return Convert.FromBase64String(signature);

@@ -218,7 +218,7 @@ namespace DSS.AutoSigner.Service.Service
                 List<Job> activeJobs;
                 try
                 {
-                    activeJobs = await jobManager.GetAllAtiveJobsAsyn();
+                    activeJobs = await jobManager.GetAllActiveJobsAsync();
                 }
                 catch (Exception ex)
                 {

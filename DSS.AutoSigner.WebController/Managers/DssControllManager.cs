@@ -36,7 +36,7 @@ namespace DSS.AutoSigner.WebController.Managers
             return SignAsync(login, password, signature, "CAdES", certificateId, pin, tspAddress, data);
         }
 
-        public Task<string> SingPdfAsync(string login, string password, byte[] data, int certificateId, string pin, string tspAddress)
+        public Task<string> SignPdfAsync(string login, string password, byte[] data, int certificateId, string pin, string tspAddress)
         {
             return SignAsync(login, password, data, "PDF", certificateId, pin, tspAddress, null);
         }

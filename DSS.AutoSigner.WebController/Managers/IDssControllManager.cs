@@ -18,7 +18,7 @@ namespace DSS.AutoSigner.WebController.Managers
         Task<string> CoSignCadesAsync(string login, string password, byte[] signature, byte[] data, int certificateId, string pin, string tspAddress);
 
         // Подпись документа PDF, результат в Base64
-        Task<string> SingPdfAsync(string login, string password, byte[] data, int certificateId, string pin, string tspAddress);
+        Task<string> SignPdfAsync(string login, string password, byte[] data, int certificateId, string pin, string tspAddress);
 
         // Зашифрование в адрес сертификатов, результат в Base64
         Task<string> EncryptAsync(string login, string password, byte[] data, List<byte[]> receiverCertificates);

@@ -15,6 +15,6 @@ namespace DSS.AutoSigner.WebController.Managers
         /// <summary>
         /// Задачи, запуск которых подтверждён: состояние Completed и есть заявка на запуск
         /// </summary>
-        Task<List<Job>> GetAllAtiveJobsAsyn();
+        Task<List<Job>> GetAllActiveJobsAsync();
     }
 }

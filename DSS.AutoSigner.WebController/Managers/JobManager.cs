@@ -24,7 +24,7 @@ namespace DSS.AutoSigner.WebController.Managers
             return jobs.Count == 0 ? null : jobs[0];
         }
 
-        public async Task<List<Job>> GetAllAtiveJobsAsyn()
+        public async Task<List<Job>> GetAllActiveJobsAsync()
         {
             return await ReadJobsAsync(SelectJobs + " WHERE State = @state AND TaskId IS NOT NULL", ("@state", JobState.Completed.ToString()));
         }

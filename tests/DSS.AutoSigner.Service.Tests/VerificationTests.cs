@@ -107,7 +107,7 @@ namespace DSS.AutoSigner.Service.Tests
             {
                 var dss = scope.GetInstance<IDssControllManager>();
                 var signature = pdf
-                    ? dss.SingPdfAsync(signer.Login, string.Empty, data, signer.CertificateId, signer.Pin, null).Result
+                    ? dss.SignPdfAsync(signer.Login, string.Empty, data, signer.CertificateId, signer.Pin, null).Result
                     : dss.SignCadesAsync(signer.Login, string.Empty, data, signer.CertificateId, signer.Pin, null).Result;
                 return Convert.FromBase64String(signature);
             }

@@ -53,7 +53,7 @@ namespace DSS.AutoSigner.Tests
                 AddJob(db, "awaiting", "InProgress", "task2");
                 AddJob(db, "stopped", "Completed", null);
 
-                var jobs = await CreateContainer(db.ConfigPath).GetInstance<IJobManager>().GetAllAtiveJobsAsyn();
+                var jobs = await CreateContainer(db.ConfigPath).GetInstance<IJobManager>().GetAllActiveJobsAsync();
 
                 Assert.Equal(new[] { "running" }, jobs.Select(j => j.Id));
                 Assert.Equal("task1", jobs[0].TaskId);
