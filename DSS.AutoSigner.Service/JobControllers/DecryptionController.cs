@@ -40,7 +40,7 @@ namespace DSS.AutoSigner.Service.JobControllers
         {
             await base.AttachJob(jobConfig, payload);
             if (payload.Count != 1)
-                throw new Exception("Некорректное содержимое поля [payload]: " + $"Неожиданное количество пользователей [{payload.Count}]. Ожидалось [{1}]");
+                throw new Exception($"Некорректное содержимое поля [payload]: Неожиданное количество пользователей [{payload.Count}]. Ожидалось [1]");
 
             string userId = payload.Keys.FirstOrDefault();
 
@@ -50,7 +50,7 @@ namespace DSS.AutoSigner.Service.JobControllers
 
             JobStartRequest request = payload.Values.FirstOrDefault();
             if (request == null)
-                throw new Exception("Некорректное содержимое поля [payload]: " + $"Не удалось распознать запрос");
+                throw new Exception("Некорректное содержимое поля [payload]: Не удалось распознать запрос");
 
             this.decryptionInfo = new DecryptionCreationInfo();
             this.decryptionInfo.UserName = user.Login;
@@ -59,7 +59,7 @@ namespace DSS.AutoSigner.Service.JobControllers
             foreach (KeyValuePair<string, string> cert in request.CertificateIds)
             {
                 if (!int.TryParse(cert.Key, out int certId))
-                    throw new Exception("Некорректное содержимое поля [payload]: " + $"Не удалось привести поле [{nameof(cert.Key)}] с содержимым [{cert.Key}] к типу [{typeof(int)}]");
+                    throw new Exception($"Некорректное содержимое поля [payload]: Не удалось привести поле [{nameof(cert.Key)}] с содержимым [{cert.Key}] к типу [{typeof(int)}]");
 
                 string pin = cert.Value;
 

@@ -44,7 +44,7 @@ namespace DSS.AutoSigner.Service.JobControllers
 
 			if (payload.Count != 1)
 			{
-				throw new Exception($@"Некорректное содержимое поля [payload]: {$"Неожиданное количество пользователей [{payload.Count}]. Ожидалось [{1}]"}");
+				throw new Exception($"Некорректное содержимое поля [payload]: Неожиданное количество пользователей [{payload.Count}]. Ожидалось [1]");
 			}
 
 			// работа с одним пользователем одновременно

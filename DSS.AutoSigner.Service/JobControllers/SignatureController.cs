@@ -48,7 +48,7 @@ namespace DSS.AutoSigner.Service.JobControllers
 
             if (payload.Count > 2)
             {
-                throw new Exception("Некорректное содержимое поля [payload]: " + $"Неожиданное количество пользователей [{payload.Count}]. Ожидалось [{"1,2"}]");
+                throw new Exception($"Некорректное содержимое поля [payload]: Неожиданное количество пользователей [{payload.Count}]. Ожидалось [1,2]");
             }
 
             signatureCreationInfo = new List<SignatureCreationInfo>();
@@ -57,7 +57,7 @@ namespace DSS.AutoSigner.Service.JobControllers
             {
                 if (request.Value.CertificateIds.Count != 1)
                 {
-                    throw new Exception("Некорректное содержимое поля [payload]: " + $"Неожиданное сертификатов пользователя [{request.Value.CertificateIds.Count}]. Ожидалось [{1}]");
+                    throw new Exception($"Некорректное содержимое поля [payload]: Неожиданное сертификатов пользователя [{request.Value.CertificateIds.Count}]. Ожидалось [1]");
                 }
 
                 User user = await userManager.GetUserAsync(request.Key, loadKeys: false);
@@ -70,7 +70,7 @@ namespace DSS.AutoSigner.Service.JobControllers
                 string certIdText = request.Value.CertificateIds.FirstOrDefault().Key;
                 if (!int.TryParse(certIdText, out int certId))
                 {
-                    throw new Exception("Некорректное содержимое поля [payload]: " + $"Не удалось привести поле [{nameof(certId)}] с содержимым [{certIdText}] к типу [{typeof(int)}]");
+                    throw new Exception($"Некорректное содержимое поля [payload]: Не удалось привести поле [{nameof(certId)}] с содержимым [{certIdText}] к типу [{typeof(int)}]");
                 }
 
                 string pin = request.Value.CertificateIds.FirstOrDefault().Value;
@@ -132,9 +132,6 @@ namespace DSS.AutoSigner.Service.JobControllers
                         }
 
                         string outputPath = Path.Combine(OutPath, fileName);
-                        if (File.Exists(outputPath))
-                        {
-                        }
                         try
                         {
                             using (FileStream fs = new FileStream(outputPath, FileMode.Create, FileAccess.Write))
@@ -171,9 +168,6 @@ namespace DSS.AutoSigner.Service.JobControllers
 
                         string outputFileName = OutputFileExtensionHelper.GetNewFileNameWithExtensionFormat(fileName, JobConfig.JobParams.OutputFileExtension);
                         string outputSignaturePath = Path.Combine(OutPath, outputFileName);
-                        if (File.Exists(outputSignaturePath))
-                        {
-                        }
                         try
                         {
                             using (FileStream fs = new FileStream(outputSignaturePath, FileMode.Create, FileAccess.Write))

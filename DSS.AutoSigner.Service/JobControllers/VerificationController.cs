@@ -36,7 +36,6 @@ namespace DSS.AutoSigner.Service.JobControllers
 			: base(jobManager, configurationManager, logger)
 		{
 			this.configurationManager = configurationManager;
-			this.userManager = userManager;
 			this.userManager = userManager ?? throw new ArgumentNullException(nameof(userManager));
 			this.statManager = statManager ?? throw new ArgumentNullException(nameof(statManager));
 		}
@@ -47,7 +46,7 @@ namespace DSS.AutoSigner.Service.JobControllers
 
 			if (payload.Count != 1)
 			{
-				throw new Exception($@"Некорректное содержимое поля [payload]: {$"Неожиданное количество пользователей [{payload.Count}]. Ожидалось [{1}]"}");
+				throw new Exception($"Некорректное содержимое поля [payload]: Неожиданное количество пользователей [{payload.Count}]. Ожидалось [1]");
 			}
 
 			// работа с одним пользователем одновременно
