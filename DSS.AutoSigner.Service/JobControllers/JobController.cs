@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
 using DSS.AutoSigner.Diagnostics;
+using DSS.AutoSigner.Service.JobControllers.Exceptions;
 using DSS.AutoSigner.WebController.Configuration;
 using DSS.AutoSigner.WebController.Infrastructure.Extensions.CustomExtensions;
 using DSS.AutoSigner.WebController.Managers;

@@ -119,7 +119,7 @@ namespace DSS.AutoSigner.Service.Service
             {
                 await controller.PerformActionOnEventAsync(filePath, cancellation.Token);
             }
-            catch (Exception ex) when (ex is System.ComponentModel.WarningException || ex is JobControllers.Exceptions.WarningException)
+            catch (JobControllers.Exceptions.WarningException ex)
             {
                 logger.RunnerActionWarning(Job.JobName, Job.Id, ex);
             }
