@@ -5,13 +5,12 @@ using LightInject;
 using System;
 using System.Management.Automation;
 using System.Reflection;
-using CryptoPro.DSS.Common.Utils.Host;
 
 namespace DSS.AutoSigner.PowerShell.CmdLets
 {
     public abstract class AsmBaseCmdLet : PSCmdlet, IDisposable
     {
-        private CryptoPro.DSS.Common.Utils.Host.IServiceHostBuilder builder;
+        private AsmServiceHostBuilder builder;
         private Scope scope;
         private ServiceContainer serviceContainer;
 
@@ -30,7 +29,7 @@ namespace DSS.AutoSigner.PowerShell.CmdLets
             builder = new AsmServiceHostBuilder();
             serviceContainer = new ServiceContainer();
 
-            ((AsmServiceHostBuilder)builder).Initialize(serviceContainer, "Asm", "PowerShell");
+            builder.Initialize(serviceContainer, "Asm", "PowerShell");
 
             builder.UseManagersAsm(new CurrentExecutionFolderConfigFileProvider());
             builder.UseLogging();

@@ -7,17 +7,15 @@ using System;
 using System.IO;
 using System.Text;
 using DSS.AutoSigner.PowerShell.Properties;
-using CryptoPro.DSS.Common.Utils.Host;
 using LightInject;
 using System.Reflection;
-using Newtonsoft;
 
 namespace DSS.AutoSigner.PowerShell.CmdLets.Properties
 {
     [Cmdlet(VerbsCommon.Set, "AsmDataProtectorThumbprint", SupportsShouldProcess = true)]
     public class SetAsmDataProtectorThumbprintCmd : PSCmdlet, IDisposable
     {
-        private IServiceHostBuilder builder;
+        private AsmServiceHostBuilder builder;
 
         private Scope scope;
 
@@ -36,11 +34,11 @@ namespace DSS.AutoSigner.PowerShell.CmdLets.Properties
         {
             base.BeginProcessing();
 
-            AppDomain.CurrentDomain.AssemblyResolve += new ResolveEventHandler(AsmBaseCmdLet.CurrentDomainBindingRedirect);
+            AppDomain.CurrentDomain.AssemblyResolve += AsmBaseCmdLet.CurrentDomainBindingRedirect;
 
             builder = new AsmServiceHostBuilder();
             serviceContainer = new ServiceContainer();
-            ((AsmServiceHostBuilder)builder).Initialize(serviceContainer, "Asm", "PowerShell");
+            builder.Initialize(serviceContainer, "Asm", "PowerShell");
             builder.UseLogging();
             scope = serviceContainer.BeginScope();
             Logger = GetService<IAutoSignerLogger<AsmBaseCmdLet>>();

@@ -46,7 +46,7 @@ namespace DSS.AutoSigner.PowerShell.CmdLets.Properties
                         var name = new DistinguishName(user.Subject);
                         // получаем из DSS ID каждого RDN, входящего в DN сертификата пользователя
                         Dictionary<int, string> rdnDict = new Dictionary<int, string>();
-                        name.RDNs.Select(elem => elem).ToList().ForEach(r =>
+                        name.RDNs.ToList().ForEach(r =>
                         {
                             RdnInfo rdnInfo = dssPolicy.Rdns.FirstOrDefault(rdn => rdn.Oid == r.OID);
                             if (rdnInfo == null)
