@@ -187,14 +187,12 @@ namespace DSS.AutoSigner.Service.JobControllers
             {
                 throw new WarningException("Не удалось подобрать сертификат для расшифровки");
             }
-            var certId = decryptionCertInfo.CertificateId;
-
             var decryptedData64 = await this.dssControllManager
                 .DecryptAsync(decryptionInfo.UserName, String.Empty, data, decryptionCertInfo.CertificateId, decryptionCertInfo.Pin);
 
             return new DecryptionResult
             {
-                CertId = certId,
+                CertId = decryptionCertInfo.CertificateId,
                 DecryptedData = Convert.FromBase64String(decryptedData64)
             };
         }

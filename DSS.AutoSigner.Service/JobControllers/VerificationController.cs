@@ -336,9 +336,7 @@ namespace DSS.AutoSigner.Service.JobControllers
 			var result = channelFactory.GetChannel<IVerificationService>()
 				.VerifySignatureAllEx(DssSignatureType.PDF, data, new Dictionary<VerifyParams, string>());
 
-			var resultList = new List<VerificationResultEx>(result);
-
-			return resultList;
+			return new List<VerificationResultEx>(result);
 		}
 
 		private List<VerificationResultEx> VerifyDataCades(byte[] data, byte[] signature)
@@ -350,9 +348,7 @@ namespace DSS.AutoSigner.Service.JobControllers
 
 			var result = channelFactory.GetChannel<IVerificationService>().VerifyDetachedSignatureAllEx(DssSignatureType.CAdES, data, signature, new Dictionary<VerifyParams, string>());
 
-			var resultList = new List<VerificationResultEx>(result);
-
-			return resultList;
+			return new List<VerificationResultEx>(result);
 		}
 
 		protected override async Task ActionOnEvent(string objectPath, CancellationToken token)
