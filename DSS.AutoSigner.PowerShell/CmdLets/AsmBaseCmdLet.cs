@@ -63,6 +63,7 @@ namespace DSS.AutoSigner.PowerShell.CmdLets
             {
                 scope?.Dispose();
                 serviceContainer?.Dispose();
+                AppDomain.CurrentDomain.AssemblyResolve -= CurrentDomainBindingRedirect;
             }
         }
 

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace DSS.AutoSigner.PowerShell.Infrastructure
 {
@@ -50,13 +51,14 @@ namespace DSS.AutoSigner.PowerShell.Infrastructure
             var scriptNode = headNode.Descendants("script").First();
 
             var scriptContent = scriptNode.InnerText;
-            var scriptStrings = scriptContent.Split(';').ToList();
+            // точка с запятой внутри кавычек — часть значения, а не конец присваивания
+            var scriptStrings = Regex.Split(scriptContent, ";(?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)").ToList();
 
             Parameters = new Dictionary<string, string>();
 
             foreach (var scriptString in scriptStrings)
             {
-                var parameters = scriptString.Split('=');
+                var parameters = scriptString.Split(new[] { '=' }, 2);
 
                 if (parameters.Length != 2)
                 {

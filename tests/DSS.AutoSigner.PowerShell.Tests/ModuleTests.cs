@@ -115,6 +115,13 @@ namespace DSS.AutoSigner.PowerShell.Tests
             return PSObject.AsPSObject(item).Properties[property].Value;
         }
 
+        // обработчики AssemblyResolve модуля, оставшиеся в процессе после выполнения команд
+        private static int ResolveHandlersLeft()
+        {
+            var handlers = (Delegate)typeof(System.Runtime.Loader.AssemblyLoadContext).GetField("AssemblyResolve", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            return handlers?.GetInvocationList().Count(h => h.Method.Name == "CurrentDomainBindingRedirect") ?? 0;
+        }
+
         private string Section(string name)
         {
             return (string)db.Scalar($"SELECT Value FROM Configuration WHERE Name = '{name}'");
@@ -129,6 +136,7 @@ namespace DSS.AutoSigner.PowerShell.Tests
             Assert.Empty(result.Errors);
             Assert.Equal(new object[] { $"Data Source={socket};Initial Catalog={db.Name};User ID=root", 10 }, result.Output);
             Assert.Contains("ConnectionString", Assert.Single(result.Changes));
+            Assert.Equal(0, ResolveHandlersLeft());
         }
 
         [Fact]
@@ -180,6 +188,7 @@ namespace DSS.AutoSigner.PowerShell.Tests
             Assert.Equal(new object[] { "A1B2C3" }, result.Output);
             Assert.Equal("A1B2C3", (string)XDocument.Load(module.ConfigPath).Root.Element("DataProtectorThumbprint"));
             Assert.Contains("DataProtectorThumbprint", Assert.Single(result.Changes));
+            Assert.Equal(0, ResolveHandlersLeft());
         }
 
         [Fact]
@@ -201,9 +210,9 @@ namespace DSS.AutoSigner.PowerShell.Tests
         [Fact]
         public void BadValuesAreRefusedByParameterValidation()
         {
-            var result = Run("Set-AsmProperties -DbResponseTime 0; Set-AsmFrontendProperties -ApiScheme ftp; Set-AsmFrontendProperties -ApiPort 0");
+            var result = Run("Set-AsmProperties -DbResponseTime 0; Set-AsmFrontendProperties -ApiScheme ftp; Set-AsmFrontendProperties -ApiPort 0; Set-AsmFrontendProperties -ApiPort 65536");
 
-            Assert.Equal(3, result.Errors.Count);
+            Assert.Equal(4, result.Errors.Count);
             Assert.All(result.Errors, e => Assert.StartsWith("ParameterArgumentValidationError,", e.FullyQualifiedErrorId));
             Assert.Contains("\"AsmDbResponseTime\":\"00:00:10\"", Section("AsmConfiguration"));
             Assert.Null(Section("FrontendConfiguration"));

@@ -55,6 +55,7 @@ namespace DSS.AutoSigner.PowerShell.CmdLets.Properties
             {
                 scope?.Dispose();
                 serviceContainer?.Dispose();
+                AppDomain.CurrentDomain.AssemblyResolve -= AsmBaseCmdLet.CurrentDomainBindingRedirect;
             }
         }
 

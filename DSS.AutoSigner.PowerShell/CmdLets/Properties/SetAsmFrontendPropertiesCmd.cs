@@ -21,7 +21,7 @@ namespace DSS.AutoSigner.PowerShell.CmdLets.Properties
         public string ApiHost { get; set; }
 
         [Parameter(Mandatory = false)]
-        [ValidateRange(1, 65536)]
+        [ValidateRange(1, 65535)]
         public int? ApiPort { get; set; }
 
         [Parameter(Mandatory = false)]

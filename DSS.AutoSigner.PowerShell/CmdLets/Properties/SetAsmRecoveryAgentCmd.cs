@@ -53,7 +53,8 @@ namespace DSS.AutoSigner.PowerShell.CmdLets.Properties
                             {
                                 throw new Exception("RDN с OID [" + r.OID + "] не зарегистрирован в DSS");
                             }
-                            rdnDict.Add(rdnInfo.Id, r.Value);
+                            // тип RDN, повторённый в имени (например, два OU): в DN пользователя DSS остаётся первое значение
+                            rdnDict.TryAdd(rdnInfo.Id, r.Value);
                         });
 
                         client.SetUserDistinguishedName(login: Login, dnRdns: rdnDict).GetAwaiter().GetResult();
