@@ -157,8 +157,6 @@ namespace DSS.AutoSigner.Service.JobControllers
 
 				var certs = CreateCertDescription();
 
-				Logger.JobFileTransfer(JobConfig.JobName, JobConfig.Id, filePath, outputEncryptedFilePath);
-
 				foreach (var cert in JobConfig.JobParams.ReceiverCertificateIds ?? Enumerable.Empty<string>())
 				{
 					await statManager.AddRecord(new StatisticRecord

@@ -26,6 +26,8 @@ namespace DSS.AutoSigner.Service.Service
         private IAutoSignerLogger<DssAutoSigningService> logger;
         private AsmConfiguration configuration;
         private Timer timer;
+        // опрос задач и остановка службы не выполняются одновременно
+        private readonly System.Threading.SemaphoreSlim updating = new System.Threading.SemaphoreSlim(1, 1);
         private IContainer components = null;
 
         #region ErrorCodes
@@ -126,6 +128,7 @@ namespace DSS.AutoSigner.Service.Service
         {
             logger?.ServiceStopping();
 
+            updating.Wait();
             timer?.Stop();
             logger?.AwaitingForJobsStop();
 
@@ -146,11 +149,19 @@ namespace DSS.AutoSigner.Service.Service
 
             logger?.ServiceStoped();
             container.Dispose();
+            updating.Release();
         }
 
         private async void OnTimer(object sender, ElapsedEventArgs args)
         {
             timer?.Stop();
+            await updating.WaitAsync();
+            if (timer == null)
+            {
+                // служба остановлена, пока опрос ждал её остановки
+                updating.Release();
+                return;
+            }
             logger.ServiceUpdateStart();
 
             using (var scope = container.BeginScope())
@@ -235,6 +246,7 @@ namespace DSS.AutoSigner.Service.Service
                 catch (Exception ex)
                 {
                     logger.WriteJobsLoadError(ex);
+                    updating.Release();
                     return;
                 }
 
@@ -281,6 +293,8 @@ namespace DSS.AutoSigner.Service.Service
                 timer.Interval = configuration.AsmDbResponseTime.TotalMilliseconds;
                 timer.Start();
             }
+
+            updating.Release();
         }
 
         private static bool CheckIfRunningTimeExpired(Dictionary<string, JobStartRequest> payload)
