@@ -238,12 +238,12 @@ namespace DSS.AutoSigner.Diagnostics
 
         public void WebUploadCertificareRequest(string userId, string certificateNameToUpload, string certOwnerId, string taskId)
         {
-            LoggerInstance.WebCreateCertificareRequest(userId, certificateNameToUpload, certOwnerId, taskId);
+            LoggerInstance.WebUploadCertificareRequest(userId, certificateNameToUpload, certOwnerId, taskId);
         }
 
         public void WebUploadCertificate(string createdCertificateName, string createdCertificateId, string certOwnerId)
         {
-            LoggerInstance.WebCreateCertificate(createdCertificateName, createdCertificateId, certOwnerId);
+            LoggerInstance.WebUploadCertificate(createdCertificateName, createdCertificateId, certOwnerId);
         }
 
         public void WebBlockUserRequest(string userId, string userIdToBlock, string userNameToBlock, string taskId)

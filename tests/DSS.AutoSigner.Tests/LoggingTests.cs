@@ -53,6 +53,22 @@ namespace DSS.AutoSigner.Tests
         }
 
         [Fact]
+        public void CertificateUploadIsLoggedAsUploadNotCreation()
+        {
+            using (var listener = new AutoSignerListener())
+            {
+                var taskId = Guid.NewGuid().ToString();
+                var logger = CreateLogger();
+                logger.WebUploadCertificareRequest("operator", "cert", "owner", taskId);
+                logger.WebUploadCertificate("cert", taskId, "owner");
+
+                var written = listener.Events.Where(e => e.Payload.Contains(taskId)).ToList();
+                Assert.Equal(new[] { 14026, 14027 }, written.Select(e => e.EventId));
+                Assert.Equal("Certificate “{0}“ (id={1}) was uploaded. Owner id={2}.", written[1].Message);
+            }
+        }
+
+        [Fact]
         public void JobErrorAggregatesInnerExceptionMessages()
         {
             using (var listener = new AutoSignerListener())
